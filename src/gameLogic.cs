@@ -386,6 +386,9 @@ public class gameLogic{
 	}
 
 	public void Start () {
+		if (!loadedForFirstTime)
+			initSocial();
+		loadedForFirstTime = true;
 		levelChanged = false;
 		startTime = Time.time;
 		// Half the visible width minus the wall offset; e.g. aspect 0.5625 with size 5 gives
