@@ -30,7 +30,7 @@ public static class Program {
 				}
 			}
 			else if (words[0] == "message" && words.Length > 1) {
-				GameObject.Find("iosListener").SendMessage("showMessage", line.Trim().Substring(8));
+				GameObject.Find("iosListener").SendMessage("showMessage", line.Trim().Substring("message".Length).Trim());
 			}
 			else if (line.Trim() == "show") {
 				show();

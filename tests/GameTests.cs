@@ -32,10 +32,6 @@ public class GameTests {
 		Wait(1f / 60);
 	}
 
-	private static float Alpha(string name) {
-		return GameObject.Find(name).GetComponent<SpriteRenderer>().color.a;
-	}
-
 	[Fact]
 	public void MenuShowsTheStoredHighscoreAndBestLevel() {
 		logic.highscore = 42;
@@ -58,14 +54,14 @@ public class GameTests {
 		Assert.NotNull(GameObject.Find("player"));
 		Assert.Equal(gameLogic.BEFORE_START, logic.gameState);
 		Assert.Equal(-9.5f, logic.gameSpeed);
-		Assert.True(Alpha("start hint") > 0);
+		Assert.True(GameObject.Find("start hint").GetComponent<SpriteRenderer>().color.a > 0);
 		Wait(1);
 		Assert.Equal(gameLogic.STARTED, logic.gameState);
-		Assert.Equal(0, Alpha("start hint"));
+		Assert.Equal(0, GameObject.Find("start hint").GetComponent<SpriteRenderer>().color.a);
 	}
 
 	[Fact]
-	public void TapTakesThePlayerAcrossToRestOnTheOtherWall() {
+	public void TapTakesThePlayerAcrossAndTheWallItMeetsStopsIt() {
 		Engine.Load(gameLogic.GAME);
 		Object.Destroy(GameObject.FindGameObjectWithTag("spikes"));
 		Wait(0.1f);
@@ -75,20 +71,11 @@ public class GameTests {
 		Click(100, 100);
 		Wait(1);
 		Assert.Equal(-left, player.position.x, 0.001);
-	}
-
-	[Fact]
-	public void HittingAWallStopsThePlayerOnThatWallsSide() {
-		Engine.Load(gameLogic.GAME);
-		Object.Destroy(GameObject.FindGameObjectWithTag("spikes"));
-		Wait(0.1f);
-		Transform player = GameObject.Find("player").transform;
-		float left = player.position.x;
 		Click(100, 100);
 		Wait(0.1f);
-		GameObject.Find("right wall").transform.position = player.position;
+		GameObject.Find("left wall").transform.position = player.position;
 		Wait(1f / 60);
-		Assert.Equal(-left, player.position.x, 0.001);
+		Assert.Equal(left, player.position.x, 0.001);
 		Assert.False(player.GetComponent<m_Player>().jumped);
 	}
 
@@ -123,7 +110,7 @@ public class GameTests {
 		Wait(0.5f);
 		Assert.Equal(start, cam.position);
 		Assert.Null(GameObject.Find("player"));
-		Assert.InRange(Alpha("player graphics"), 0.1f, 0.9f);
+		Assert.InRange(GameObject.Find("player graphics").GetComponent<SpriteRenderer>().color.a, 0.1f, 0.9f);
 		Assert.Equal(gameLogic.OVER, logic.gameState);
 		Assert.Equal(0, logic.gameSpeed);
 		logic.highscore = 0;
@@ -148,12 +135,12 @@ public class GameTests {
 		Wait(0.1f);
 		Click(126, 192);
 		Wait(0.5f);
-		Assert.Equal(0, Alpha("play_button"));
-		Assert.Equal(1, Alpha("back_button"));
+		Assert.Equal(0, GameObject.Find("play_button").GetComponent<SpriteRenderer>().color.a);
+		Assert.Equal(1, GameObject.Find("back_button").GetComponent<SpriteRenderer>().color.a);
 		Click(270, 48);
 		Wait(0.5f);
-		Assert.Equal(1, Alpha("play_button"));
-		Assert.Equal(0, Alpha("back_button"));
+		Assert.Equal(1, GameObject.Find("play_button").GetComponent<SpriteRenderer>().color.a);
+		Assert.Equal(0, GameObject.Find("back_button").GetComponent<SpriteRenderer>().color.a);
 	}
 
 	[Fact]
@@ -296,7 +283,7 @@ public class GameTests {
 		Click(270, 336);
 		Click(126, 192);
 		Wait(0.2f);
-		Assert.Equal(1, Alpha("shop_button"));
+		Assert.Equal(1, GameObject.Find("shop_button").GetComponent<SpriteRenderer>().color.a);
 		Wait(1);
 		Object.Destroy(GameObject.FindGameObjectWithTag("spikes"));
 		Click(270, 864);

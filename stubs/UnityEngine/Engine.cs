@@ -96,7 +96,11 @@ namespace UnityEngine {
 			for (int i = 0; i < boxes.Count; i++) {
 				for (int j = i + 1; j < boxes.Count; j++) {
 					BoxCollider2D a = boxes[i], b = boxes[j];
-					if (!a.overlaps(b) || !now.Add((a, b)) || overlapping.Contains((a, b))) {
+					if (!a.overlaps(b)) {
+						continue;
+					}
+					now.Add((a, b));
+					if (overlapping.Contains((a, b))) {
 						continue;
 					}
 					if (a.isTrigger || b.isTrigger) {
