@@ -16,7 +16,8 @@ public static class Program {
 		Console.WriteLine("commands: click X Y, wait S, message TEXT, show");
 		string line;
 		while ((line = Console.ReadLine()) != null) {
-			string[] words = line.Trim().Split(' ');
+			line = line.Trim();
+			string[] words = line.Split(' ');
 			float x, y;
 			if (words[0] == "click" && words.Length == 3 && float.TryParse(words[1], out x) && float.TryParse(words[2], out y)) {
 				Input.SetMouse(new Vector3(x, y, 0), true);
@@ -30,9 +31,9 @@ public static class Program {
 				}
 			}
 			else if (words[0] == "message" && words.Length > 1) {
-				GameObject.Find("iosListener").SendMessage("showMessage", line.Trim().Substring("message".Length).Trim());
+				GameObject.Find("iosListener").SendMessage("showMessage", line.Substring("message".Length).Trim());
 			}
-			else if (line.Trim() == "show") {
+			else if (line == "show") {
 				show();
 			}
 			else {

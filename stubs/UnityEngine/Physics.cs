@@ -48,8 +48,7 @@ namespace UnityEngine {
 		public Vector2 size = new Vector2(1, 1);
 
 		internal bool holds(Vector2 point) {
-			Vector3 p = transform.position;
-			return Math.Abs(point.x - p.x) <= size.x / 2 && Math.Abs(point.y - p.y) <= size.y / 2;
+			return Physics.holds(transform.position, size.x, size.y, point);
 		}
 
 		internal bool overlaps(BoxCollider2D other) {
@@ -70,12 +69,18 @@ namespace UnityEngine {
 			hit = new RaycastHit();
 			foreach (BoxCollider box in Engine.All<BoxCollider>()) {
 				Vector3 p = box.transform.position;
-				bool holds = Math.Abs(ray.origin.x - p.x) <= box.size.x / 2 && Math.Abs(ray.origin.y - p.y) <= box.size.y / 2;
-				if (holds && (hit.collider == null || p.z < hit.collider.transform.position.z)) {
+				if (holds(p, box.size.x, box.size.y, new Vector2(ray.origin.x, ray.origin.y)) && (hit.collider == null || p.z < hit.collider.transform.position.z)) {
 					hit.collider = box;
 				}
 			}
 			return hit.collider != null;
+		}
+
+		/// <summary>
+		/// Whether the rectangle of that size around center holds the point.
+		/// </summary>
+		internal static bool holds(Vector3 center, float width, float height, Vector2 point) {
+			return Math.Abs(point.x - center.x) <= width / 2 && Math.Abs(point.y - center.y) <= height / 2;
 		}
 	}
 
