@@ -53,7 +53,7 @@ public static class Scenes {
 
 	private static void buildGame(float wallDistance) {
 		GameObject player = make("player", "Player", 0, 0);
-		player.AddComponent<BoxCollider2D>().size = new Vector2(0.64f, 0.64f);
+		player.AddComponent<BoxCollider2D>().size = new Vector2(gameLogic.playerWidth, gameLogic.playerWidth);
 		GameObject graphics = make("player graphics", "Untagged", 0, 0);
 		graphics.transform.parent = player.transform;
 		graphics.AddComponent<SpriteRenderer>().color = gameLogic.playerColor;

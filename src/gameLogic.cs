@@ -72,7 +72,7 @@ public class gameLogic{
 
 	public string ID_NO_ADS = "net.vallanor.light_no_ads";
 
-	public int gameState = 2;
+	public int gameState = OVER;
 
 	public const int BEFORE_START = 0;
 
@@ -311,7 +311,7 @@ public class gameLogic{
 	public void menuLoad () {
 		loadHighscore();
 		gameSpeed = 0;
-		gameState = 2;
+		gameState = OVER;
 		checkAuth();
 	}
 	
@@ -325,7 +325,7 @@ public class gameLogic{
 	/// </summary>
 	private void settingNormal() {
 		gameSpeed = -6;
-		gameState = 0;
+		gameState = BEFORE_START;
 		score = 0;
 		level = 19;
 		multiplier = 1;
@@ -338,7 +338,7 @@ public class gameLogic{
 	/// </summary>
 	private void settingWhite() {
 		gameSpeed = -9.5f;
-		gameState = 0;
+		gameState = BEFORE_START;
 		score = 85;
 		level = 13;
 		multiplier = 2;
@@ -347,7 +347,7 @@ public class gameLogic{
 	
 	private void settingBlack() {
 		gameSpeed = -15;
-		gameState = 0;
+		gameState = BEFORE_START;
 		score = 255;
 		level = 7;
 		multiplier = 3;
@@ -361,7 +361,7 @@ public class gameLogic{
 	private void settingContinue() {
 		settingPreset = settingPreset - 4;
 		gameSpeed = lastSpeed;
-		gameState = 0;
+		gameState = BEFORE_START;
 		cnt_state = 3;
 	}
 
@@ -394,7 +394,7 @@ public class gameLogic{
 		// Half the visible width minus the wall offset; e.g. aspect 0.5625 with size 5 gives
 		// 2.8125 - 0.21 = 2.6025.
 		wallDistance = Camera.main.aspect * Camera.main.orthographicSize - wallOffset; 
-		loadingState = 0;
+		loadingState = LOADED;
 		onMenu = Camera.main.GetComponent<camera>().isMenu;
 		if (!onMenu) {
 			gameLoad();
