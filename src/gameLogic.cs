@@ -168,11 +168,11 @@ public class gameLogic{
 	}
 
 	public static void TwitShare(){
-		Application.OpenURL("http://twitter.com/intent/tweet" + "?text=" + WWW.EscapeURL(smessage) + "&" + "url=" + WWW.EscapeURL(slink) + "&" + "lang=" + WWW.EscapeURL("en"));
+		Application.OpenURL(TwAddress + "?text=" + WWW.EscapeURL(smessage) + "&url=" + WWW.EscapeURL(slink) + "&lang=" + WWW.EscapeURL("en"));
 	}
 	
 	public static void FbShare(){
-		Application.OpenURL("http://www.facebook.com/dialog/feed" + "?app_id=" + FbAppId + "&" + "link=" + WWW.EscapeURL(slink) + "&" + "picture=" + WWW.EscapeURL(simageLink) + "&" + "caption=" + WWW.EscapeURL("Light Up") + "&" + "description=" + WWW.EscapeURL(smessage));
+		Application.OpenURL(FbShareUrl + "?app_id=" + FbAppId + "&link=" + WWW.EscapeURL(slink) + "&picture=" + WWW.EscapeURL(simageLink) + "&caption=" + WWW.EscapeURL("Light Up") + "&description=" + WWW.EscapeURL(smessage));
 	}
 
 	private static void _initWithMessage(string message, string imageName, string link, string astring) {
