@@ -565,8 +565,7 @@ public class gameLogic{
 	/// </summary>
 	public void gameOver () {
 		if (gameState != OVER) {
-			camera cam = Camera.main.GetComponent<camera>();
-			cam.shake();
+			Camera.main.GetComponent<camera>().shake();
 			checkAd();
 		}
 		checkAuth();

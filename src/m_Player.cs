@@ -200,16 +200,15 @@ public class m_Player : MonoBehaviour {
 			}
 			return -90;
 		}
-		float X = xspeed;
 		if (goingLeft) {
-			float scale = -X / maxVel;
-			if (-X > maxVel) 
+			float scale = -xspeed / maxVel;
+			if (-xspeed > maxVel) 
 				scale = 1;
 			return -90 + scale * 90;
 		}
 		else {
-			float scale = X / maxVel;
-			if (X > maxVel)
+			float scale = xspeed / maxVel;
+			if (xspeed > maxVel)
 				scale = 1;
 			return scale * -90;
 		}
