@@ -7,7 +7,7 @@ public class gameLogic{
 	public event Message onMessageEvent;
 	
 	public delegate void Action();
-	public delegate void Function(int var);
+	public delegate void Function(int level);
 	public delegate void Message(string text,float pause);
 	
 	public const int MENU = 0;
@@ -226,11 +226,11 @@ public class gameLogic{
 	/// strings still give a stable result.
 	/// </summary>
 	int hashString(string str) {
-		int a = 0;
+		int hash = 0;
 		for (int i = 0; i < str.Length; ++i) {
-			a = a * hashFactor + str[i];
+			hash = hash * hashFactor + str[i];
 		}
-		return a;
+		return hash;
 	} 
 	
 	/// <summary>

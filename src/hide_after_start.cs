@@ -3,7 +3,7 @@ using UnityEngine;
 public class hide_after_start : MonoBehaviour {
 	private const float showDuration = 0.5f;
 	private const float hideDuration = 0.3f;
-	private bool mark;
+	private bool shown;
 	private Effects effects;
 	private Color visibleColor = new Color(1, 1, 1, 1);
 	private Color invisibleColor = new Color(1, 1, 1, 0);
@@ -24,22 +24,22 @@ public class hide_after_start : MonoBehaviour {
 	}
 
 	private void show() {
-		// mark makes each fade start only once per change of state, not on every frame.
-		if (!mark) {
+		// shown makes each fade start only once per change of state, not on every frame.
+		if (!shown) {
 			effects.Clear("show");
 			effects.StartEffect("show")
 				.add(new FadeEffect(gameObject, invisibleColor, visibleColor, showDuration));
 		}
-		mark = true;
+		shown = true;
 	}
 	
 	private void hide() {
-		if (mark) {
-			mark = false;
+		if (shown) {
+			shown = false;
 			effects.Clear("show");
 			effects.StartEffect("show")
 				.add(new FadeEffect(gameObject, visibleColor, invisibleColor, hideDuration));
 		}
-		mark = false;
+		shown = false;
 	}
 }

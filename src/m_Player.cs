@@ -112,24 +112,24 @@ public class m_Player : MonoBehaviour {
 	bool leftWall () {
 		// Probes the wall line at the player's top and bottom edges, so a partial wall overlap
 		// still counts.
-		float a = transform.position.y - playerWidth / 2;
-		float b = transform.position.y + playerWidth / 2;
-		if (gameLogic.getLogic().checkCollider(-wallDistance, a, "wall")) {
+		float bottom = transform.position.y - playerWidth / 2;
+		float top = transform.position.y + playerWidth / 2;
+		if (gameLogic.getLogic().checkCollider(-wallDistance, bottom, "wall")) {
 			return true;
 		}
-		if (gameLogic.getLogic().checkCollider(-wallDistance, b, "wall")) {
+		if (gameLogic.getLogic().checkCollider(-wallDistance, top, "wall")) {
 			return true;
 		}
 		return false;
 	}
 	
 	bool rightWall () {
-		float a = transform.position.y - playerWidth / 2;
-		float b = transform.position.y + playerWidth / 2;
-		if (gameLogic.getLogic().checkCollider(wallDistance, a, "wall")) {
+		float bottom = transform.position.y - playerWidth / 2;
+		float top = transform.position.y + playerWidth / 2;
+		if (gameLogic.getLogic().checkCollider(wallDistance, bottom, "wall")) {
 			return true;
 		}
-		if (gameLogic.getLogic().checkCollider(wallDistance, b, "wall")) {
+		if (gameLogic.getLogic().checkCollider(wallDistance, top, "wall")) {
 			return true;
 		}
 		return false;

@@ -20,7 +20,7 @@ public class moveAfterLoad : MonoBehaviour {
 	/// <summary>
 	/// Any scene load, menu or game, starts the move from the current position to endPos.
 	/// </summary>
-	void onLoading (int var) {
+	void onLoading (int level) {
 		effects.StartEffect("move")
 			.add (new MoveEffect(gameObject, transform.position, endPos, duration), 3);
 	}
