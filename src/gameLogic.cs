@@ -34,7 +34,7 @@ public class gameLogic{
 
 	public static float[] keySpeeds = new float[] { 6f, 7f, 9f, 9.5f, 13f, 15f, 17f, 18f };
 
-	public static int controlType = 1;
+	public static int controlType = TAP;
 
 	public bool firstPresenting;
 

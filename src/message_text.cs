@@ -17,20 +17,19 @@ public class message_text : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The text slides in, drifts 0.4 units across during pause, then leaves; the final number of
-	/// each step is passed to Effects.add and is not interpreted here.
+	/// The text slides in, drifts 0.4 units across during pause, then leaves.
 	/// </summary>
 	void show (float pause) {
 		effects.StartEffect ("move")
 			.add (new MoveEffect(gameObject, beginPosition, 
-			                     new Vector3(position.x - 0.2f, position.y, position.z), 0.5f), 2)
+			                     new Vector3(position.x - 0.2f, position.y, position.z), 0.5f), Effect.EASE_OUT)
 			.add (new MoveEffect(gameObject, 
 			                     new Vector3(position.x - 0.2f, position.y, position.z),
 			                     new Vector3(position.x + 0.2f, position.y, position.z),
-			                     pause), 0)
+			                     pause), Effect.STRAIGHT)
 			.add (new MoveEffect(gameObject, 
 			                     new Vector3(position.x + 0.2f, position.y, position.z),
-			                     endPosition, 0.5f), 1);
+			                     endPosition, 0.5f), Effect.EASE_IN);
 	}
 
 

@@ -22,7 +22,7 @@ public class moveAfterLoad : MonoBehaviour {
 	/// </summary>
 	void onLoading (int level) {
 		effects.StartEffect("move")
-			.add (new MoveEffect(gameObject, transform.position, endPos, duration), 3);
+			.add (new MoveEffect(gameObject, transform.position, endPos, duration), Effect.EASE_IN_OUT);
 	}
 
 
